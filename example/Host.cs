@@ -132,6 +132,7 @@ public static class Host
             shown &= sprite.enabled;
         }
         if (g.TryGetComponent(out Image image)) line += $" image {image.sprite?.name ?? "-"} alpha {image.color.a:F2} fill {image.fillAmount:F2}";
+        if (g.TryGetComponent(out ParticleSystem particles) && particles.isPlaying) line += " [particles playing]";
         if (g.TryGetComponent(out BoxCollider box) && g.TryGetComponent(out cs2dButton button))
             line += box.enabled && button.enabled ? " [button]" : " [button off]";
         text.AppendLine(line + (shown ? "" : " (hidden)"));

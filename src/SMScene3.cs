@@ -356,6 +356,7 @@ public class SMScene3 : MonoBehaviour
     {
         Debug.Log("Hands oFf");
         GameObject.Find("MHand1").GetComponent<Animator>().SetBool("Mix", false);
+        GameObject.Find("MHand1").GetComponent<cs2dButton>().enabled = true;
         handHits = false;
     }
     public void ChangeImage()
