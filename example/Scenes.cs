@@ -232,7 +232,7 @@ public static class Scenes
         script.SlimeBigLayer = Sprites("SlimeBigLayer", Colours);
         script.SlimeBreak = Sprites("SlimeBreak", Colours);
         script.clickIns = Prefab("PokeMark");
-        script.ins = Prefab("SlimePiece");
+        script.ins = Resources.Load<GameObject>("SlimePiece");
         script.Bar = Make("Bar", 0, 4);
         Bar("InnerBar", 0, 0, script.Bar.transform);
         Shape("BgT", 0, 3);

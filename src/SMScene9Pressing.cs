@@ -152,7 +152,7 @@ public class SMScene9Pressing : MonoBehaviour {
 	}
 	public void Rate(){
 		SoundManager.PlaySfx("SlimePunch");
-		Application.OpenURL("https://play.google.com/store/apps/details?"+Application.identifier);
+		Application.OpenURL("https://play.google.com/store/apps/details?id="+Application.identifier);
 	}
 	public void Back(){
 		SoundManager.PlaySfx("SlimePunch");
