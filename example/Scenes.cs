@@ -369,6 +369,8 @@ public static class Scenes
         egg.EggBreak = Resources.Load<Sprite>("EggBreak");
         egg.EggLayerScale = crack;
         egg.materialInBowl = inBowl;
+        egg.isPlayMusicAndParticles = true;
+        egg.eggCrackSound = Resources.Load<AudioClip>("EggCrack");
         return egg;
     }
 }

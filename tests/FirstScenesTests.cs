@@ -42,12 +42,13 @@ public class FirstScenesTests
     public void PickingAShapeStoresItAndLoadsTheMaking()
     {
         Host.Start("1");
-        Host.Play("click", "Shape4", "wait", "1");
+        Host.Play("click", "Shape4", "wait", "1.4");
         Assert.False(Get("Left").activeSelf);
+        Assert.Equal(1, Part<UnityEngine.UI.Image>("LoadingCanvas(Clone)").color.a, 2);
         Assert.Contains("ShapeSound4", AudioSource.played);
         Assert.True(Part<ParticleSystem>("Charge_01").isPlaying);
 
-        Host.Play("wait", "2");
+        Host.Play("wait", "1.6");
         Assert.Equal(4, GameManager.Instance.ItemShapeSelect);
         Assert.Contains("Interstitial", AdsHandler.Instance.Asked);
         Assert.Equal("SMScene3", SceneManager.GetActiveScene().name);
