@@ -94,7 +94,7 @@ public static class Host
     }
 
     /// <summary>Presses on the object and moves the pointer to the point over half a second.</summary>
-    public static void Drag(GameObject target, Vector3 to)
+    static void Drag(GameObject target, Vector3 to)
     {
         Vector3 from = At(target);
         Press(from);

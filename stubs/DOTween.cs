@@ -185,14 +185,12 @@ namespace DG.Tweening
     {
         public Vector3 endValue;
         public float duration = 1;
-        public float delay;
-        public Ease easeType = Ease.OutQuad;
         Tween tween;
 
         public void DOPlay()
         {
             if (tween != null) tween.paused = false;
-            else tween = transform.DOLocalMove(endValue, duration).SetDelay(delay).SetEase(easeType);
+            else tween = transform.DOLocalMove(endValue, duration);
         }
     }
 }

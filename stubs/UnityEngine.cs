@@ -200,7 +200,7 @@ namespace UnityEngine
             set => localRot = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public int childCount => children.Count;
@@ -253,7 +253,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetKey(KeyCode key) => keys.Contains(key);
 
         /// <summary>Host side: the button state seen from the next frame on.</summary>
@@ -285,8 +284,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
-        public Transform transform => collider.transform;
     }
 
     /// <summary>An orthographic camera looking down +z.</summary>
@@ -349,7 +346,7 @@ namespace UnityEngine
                 float distance = Math.Max(0, c.z - Math.Abs(half.z) - ray.origin.z);
                 if (distance > maxDistance || distance >= best) continue;
                 best = distance;
-                hitInfo = new RaycastHit { collider = box, distance = distance };
+                hitInfo = new RaycastHit { collider = box };
             }
             return hitInfo.collider != null;
         }
@@ -382,7 +379,6 @@ namespace UnityEngine
         public static readonly List<string> played = new List<string>();
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         public bool isPlaying { get; private set; }
 
         public void Play() => Record(clip);
