@@ -14,6 +14,13 @@ public class SelectionPokingPressingTests
         Host.Play("click", "Bowl", "wait", "3.5");
     }
 
+    static void StartPressing()
+    {
+        GameManager.Instance.ItemColorSelect = 5;
+        Host.Start("8");
+        Host.Play("wait", "1.5");
+    }
+
     static void Poke(int times)
     {
         for (int poke = 0; poke < times; poke++) Host.Play("tap", "0", "0.6", "wait", "0.2");
@@ -122,9 +129,8 @@ public class SelectionPokingPressingTests
     [Fact]
     public void TwoFullPressesEndThePressingRoundAndResetReplays()
     {
-        GameManager.Instance.ItemColorSelect = 5;
-        Host.Start("8");
-        Host.Play("wait", "1.5", "hold", "Hand", "3.5", "wait", "1");
+        StartPressing();
+        Host.Play("hold", "Hand", "3.5", "wait", "1");
         Assert.Equal("Second5", Part<SpriteRenderer>("MBMix1").sprite.name);
 
         Host.Play("hold", "Hand", "3.5", "wait", "5");
@@ -144,9 +150,8 @@ public class SelectionPokingPressingTests
     [Fact]
     public void AShortPressAddsNoStage()
     {
-        GameManager.Instance.ItemColorSelect = 5;
-        Host.Start("8");
-        Host.Play("wait", "1.5", "hold", "Hand", "2", "wait", "2");
+        StartPressing();
+        Host.Play("hold", "Hand", "2", "wait", "2");
         Assert.Equal("Frist5", Part<SpriteRenderer>("MBMix1").sprite.name);
         Assert.Equal(90, Get("Needle").transform.localEulerAngles.z, 1);
     }
