@@ -160,8 +160,8 @@ public class SMScene3 : MonoBehaviour
             isclick = true;
             clickClueCount++;
             GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = false;
-            // Two pours finish the glue step; later clicks still raise the counter but skip this
-            // block, which leaves the lock set and the button off.
+            // Two pours finish the glue step; later clicks still raise the counter and turn the
+            // button off, but skip this block and free the lock again.
             if (clickClueCount < 3)
             {
                 // The bowl glue grows in quarter steps: 0.25 after the first pour, 0.5 after the
@@ -183,6 +183,8 @@ public class SMScene3 : MonoBehaviour
                 isclick = false;
                 GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = true;
             }
+            else
+                isclick = false;
         }
     }
     IEnumerator HandWashClick()
@@ -213,6 +215,8 @@ public class SMScene3 : MonoBehaviour
                 isclick = false;
                 GameObject.Find("HWHand").GetComponent<cs2dButton>().enabled = true;
             }
+            else
+                isclick = false;
         }
     }
      /// <summary>

@@ -83,14 +83,23 @@ public class FirstScenesTests
     }
 
     [Fact]
-    public void AThirdGluePourDoesNothing()
+    public void ALateGlueOrWashTapDoesNothingAndTheNextStepsGoOn()
     {
         GameManager.Instance.ItemShapeSelect = 2;
         Host.Start("2");
         Host.Play(ToColourPanel.Take(16).ToArray());
-        Host.Play("click", "GlueHand", "wait", "2.1");
+        Host.Play("click", "GlueHand", "wait", "0.5");
         Assert.Equal(0.5f, Get("BGlue").transform.localScale.x, 3);
         Assert.Equal(2, AudioSource.played.Count(s => s == "Glue"));
+
+        Host.Play(ToColourPanel.Skip(16).Take(10).ToArray());
+        Host.Play("wait", "1.1", "click", "HWHand", "wait", "1");
+        Assert.Equal(0.99f, Get("BHWash").transform.localScale.x, 3);
+        Assert.Equal(3, AudioSource.played.Count(s => s == "oil"));
+
+        Host.Play(ToColourPanel.Skip(28).ToArray());
+        Host.Play("click", "Color3", "wait", "1.2");
+        Assert.Equal("ColorBotle3", Part<SpriteRenderer>("BotleColor").sprite.name);
     }
 
     [Fact]
