@@ -50,6 +50,12 @@ namespace DG.Tweening
             return found.Count;
         }
 
+        internal static int Kill(object target)
+        {
+            Pause(target);
+            return running.RemoveAll(t => t.target == target);
+        }
+
         /// <summary>False once the tween is over (or its target destroyed).</summary>
         bool Advance(float dt)
         {
@@ -116,7 +122,7 @@ namespace DG.Tweening
             Move(target, (from, p) => Vector3.Lerp(from, endValue, p), duration);
 
         public static Tween DOLocalMoveX(this Transform target, float endValue, float duration) =>
-            Move(target, (from, p) => new Vector3(from.x + (endValue - from.x) * p, from.y, from.z), duration);
+            Move(target, (from, p) => new Vector3(from.x + (endValue - from.x) * p, target.localPosition.y, target.localPosition.z), duration);
 
         /// <summary>Moves to endValue in numJumps arcs of jumpPower height.</summary>
         public static Tween DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
@@ -129,10 +135,10 @@ namespace DG.Tweening
             Scale(target, (from, p) => Vector3.Lerp(from, endValue, p), duration);
 
         public static Tween DOScaleX(this Transform target, float endValue, float duration) =>
-            Scale(target, (from, p) => new Vector3(from.x + (endValue - from.x) * p, from.y, from.z), duration);
+            Scale(target, (from, p) => new Vector3(from.x + (endValue - from.x) * p, target.localScale.y, target.localScale.z), duration);
 
         public static Tween DOScaleY(this Transform target, float endValue, float duration) =>
-            Scale(target, (from, p) => new Vector3(from.x, from.y + (endValue - from.y) * p, from.z), duration);
+            Scale(target, (from, p) => new Vector3(target.localScale.x, from.y + (endValue - from.y) * p, target.localScale.z), duration);
 
         /// <summary>
         /// Fast takes the short way to the angles, FastBeyond360 turns through the plain difference,
@@ -163,6 +169,9 @@ namespace DG.Tweening
 
         /// <summary>Pauses the target's running tweens and returns how many.</summary>
         public static int DOPause(this Component target) => Tween.Pause(target);
+
+        /// <summary>Stops the target's tweens, paused ones too, where they are, and returns how many.</summary>
+        public static int DOKill(this Component target) => Tween.Kill(target);
 
         public static Tween DOColor(this SpriteRenderer target, Color endValue, float duration) =>
             new Tween(target, duration, () => { var from = target.color; return p => target.color = Color.Lerp(from, endValue, p); });
