@@ -67,15 +67,15 @@ public class SMScene1 : MonoBehaviour
     }
     IEnumerator HandclickUp()
     {
-        // Pausing first keeps the swell to 1.2 from still running while the shrink back to 1
+        // Killing first keeps the swell to 1.2 from still running while the shrink back to 1
         // starts.
-        GameObject.Find("MBMix3").transform.DOPause();
+        GameObject.Find("MBMix3").transform.DOKill();
         GameObject.Find("MBMix3").transform.DOScaleY(1f, .5f).SetEase(Ease.Linear);
         GameObject.Find("MBMix3").transform.DOScaleX(1f, .5f).SetEase(Ease.Linear);
         yield return new WaitForSeconds(.3f);
         GameObject.Find("HandF").GetComponent<SpriteRenderer>().sprite = Handsf[1];
         GameObject.Find("Hand").GetComponent<SpriteRenderer>().sprite = Hands[1];
-        GameObject.Find("MBMix3").transform.DOPause();
+        GameObject.Find("MBMix4").transform.DOKill();
         GameObject.Find("MBMix4").transform.DOScale(0.4f, .1f).SetEase(Ease.Linear);
         yield return new WaitForSeconds(.2f);
         // MBMix4 is hidden only after its 0.1 s shrink has finished.
