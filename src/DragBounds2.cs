@@ -171,12 +171,13 @@ public class DragBounds2 : MonoBehaviour
         else if (LayerForStretch.transform.localScale.x >= 0.4f && LayerForStretch.transform.localScale.x <= 0.6f)
         {
             GameObject.Find("Needle").transform.DOLocalRotateQuaternion(Quaternion.Euler(0, 0f, 25), 1f).SetEase(Ease.Linear);
-            // Arms a power point. It counts only when the pull later reaches 1.1 or more.
-            fullPower = true;
         }
         else if (LayerForStretch.transform.localScale.x >= 0.6f && LayerForStretch.transform.localScale.x <= 0.8f)
         {
             GameObject.Find("Needle").transform.DOLocalRotateQuaternion(Quaternion.Euler(0, 0f, -25), 1f).SetEase(Ease.Linear);
+            // Arms a power point, in the same band as Hand1. It counts only when the pull later
+            // reaches 1.1 or more.
+            fullPower = true;
         }
 
         else if (LayerForStretch.transform.localScale.x >= 0.8f && LayerForStretch.transform.localScale.x <= 1.1f)

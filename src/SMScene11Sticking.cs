@@ -118,9 +118,9 @@ public class SMScene11Sticking : MonoBehaviour
                                 containInstance = Instantiate(clickIns, mousePos, Quaternion.identity, GameObject.Find("ClickSet").transform);
                                 containInstance.GetComponent<SpriteRenderer>().sprite = SingleFinger[GameManager.Instance.ItemColorSelect - 1];
                                 containInstance.GetComponent<SpriteRenderer>().DOColor(new Color(1, 1, 1, 1), 0.5f);
-                                // This hand turns the jelly effect off both on arrival and on
-                                // leaving. It never turns it on.
-                                GameObject.Find("Hand1").transform.DOLocalMove(mousePos, 0.5f).OnComplete(JellyOff);
+                                // As on the other half, the jelly effect turns on when the hand
+                                // lands and off once it has pulled away.
+                                GameObject.Find("Hand1").transform.DOLocalMove(mousePos, 0.5f).OnComplete(JellyMove);
                                 GameObject.Find("Hand1").transform.DOLocalMove(new Vector3(mousePos.x, mousePos.y + 2, 0), 1f).SetDelay(0.5f).OnComplete(JellyOff);
                                 GameObject.Find("MBMix1").transform.DOScale(new Vector3(1.3f, 1.1f, 0), 1f).SetDelay(0.5f);
                                 GameObject.Find("sticky").GetComponent<AudioSource>().PlayDelayed(0.5f);

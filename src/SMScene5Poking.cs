@@ -171,21 +171,21 @@ public class SMScene5Poking : MonoBehaviour
         // JelSet is moved onto the slime so the pieces, spawned at local zero, start where the
         // slime was.
         GameObject.Find("JelSet").transform.position= GameObject.Find("MBMix3").transform.position;
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBreak[GameManager.Instance.ItemColorSelect - 1];
         // The five pieces use x ranges ordered from left to right, so they spread across the slime
         // instead of bunching together.
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(-3f, -1.5f), Random.Range(-1f, 1f)), 2, 1, 1);
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBreak[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(-2f, -1f), Random.Range(-1f, 2f)), 2, 1, 1);
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBreak[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(-.5f, .5f), Random.Range(-1f, 2f)), 2, 1, 1);
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBreak[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(1f, 2f), Random.Range(-1f, 2f)), 2, 1, 1);
-        genInstance = Instantiate(ins, Vector2.zero, Quaternion.identity, GameObject.Find("JelSet").transform);
+        genInstance = Instantiate(ins, GameObject.Find("JelSet").transform.position, Quaternion.identity, GameObject.Find("JelSet").transform);
         genInstance.GetComponent<SpriteRenderer>().sprite = SlimeBreak[GameManager.Instance.ItemColorSelect - 1];
         genInstance.transform.DOLocalJump(new Vector3(Random.Range(2f, 3f), Random.Range(-1f, 2f)), 2, 1, 1);
         
