@@ -52,6 +52,7 @@ namespace DG.Tweening
 
         internal static int Kill(object target)
         {
+            // Pausing first keeps the frame loop from advancing them once more if it is running now.
             Pause(target);
             return running.RemoveAll(t => t.target == target);
         }
