@@ -45,14 +45,14 @@ public class SMScene8Squishing : MonoBehaviour {
 		yield return new WaitForSeconds (0.2f);
 		GameObject.Find ("Hand").GetComponent<SpriteRenderer> ().sprite = Hands [2];
         GameObject.Find ("HandF").GetComponent<SpriteRenderer> ().sprite = Handsf [2];
-        DG.Tweening.ShortcutExtensions.DOScaleY (GameObject.Find ("MBMix3").transform,1.2f,1).SetEase(DG.Tweening.Ease.OutBack);
-        DG.Tweening.ShortcutExtensions.DOScaleX (GameObject.Find ("MBMix3").transform,1.2f,1).SetEase(DG.Tweening.Ease.OutBack);
+        GameObject.Find ("MBMix3").transform.DOScaleY (1.2f,1).SetEase(Ease.OutBack);
+        GameObject.Find ("MBMix3").transform.DOScaleX (1.2f,1).SetEase(Ease.OutBack);
         
         GameObject.Find ("MBMix4").GetComponent<SpriteRenderer> ().enabled = true;
-		DG.Tweening.ShortcutExtensions.DOScale(GameObject.Find ("MBMix4").transform,0.6f,0.5f).SetEase(DG.Tweening.Ease.Linear);
-		DG.Tweening.ShortcutExtensions.DOShakeRotation(GameObject.Find ("Hand").transform,2,30,5,3).SetDelay (1);
-		DG.Tweening.ShortcutExtensions.DOShakeRotation(GameObject.Find ("MBMix3").transform,2,30,5,3).SetDelay (1);
-		DG.Tweening.ShortcutExtensions.DOShakeRotation(GameObject.Find ("MBMix4").transform,2,30,5,3).SetDelay (1);
+		GameObject.Find ("MBMix4").transform.DOScale (0.6f,0.5f).SetEase(Ease.Linear);
+		GameObject.Find ("Hand").transform.DOShakeRotation (2,30,5,3).SetDelay (1);
+		GameObject.Find ("MBMix3").transform.DOShakeRotation (2,30,5,3).SetDelay (1);
+		GameObject.Find ("MBMix4").transform.DOShakeRotation (2,30,5,3).SetDelay (1);
 
         yield return new WaitForSeconds (0.2f);
         GameObject.Find("MBMix3").transform.position=new Vector3(-2.14F,-0.18f,0F);
@@ -61,7 +61,7 @@ public class SMScene8Squishing : MonoBehaviour {
 
         // The sweep to -90 takes 3 s. IncreaseinBar runs only if no release has paused the needle
         // by then.
-        DG.Tweening.ShortcutExtensions.DOLocalRotateQuaternion (GameObject.Find ("Needle").transform, Quaternion.Euler (0f, 0f, -90f), 3f).SetEase (DG.Tweening.Ease.Linear).OnComplete (IncreaseinBar);
+        GameObject.Find ("Needle").transform.DOLocalRotateQuaternion (Quaternion.Euler (0f, 0f, -90f), 3f).SetEase (Ease.Linear).OnComplete (IncreaseinBar);
     }
 
     void IncreaseinBar(){
@@ -78,21 +78,21 @@ public class SMScene8Squishing : MonoBehaviour {
         if (countHits < 4) {
             // Pausing stops the running sweep so its OnComplete cannot add a hit before the needle
             // rotates back to +90.
-            DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("Needle").transform);
-            DG.Tweening.ShortcutExtensions.DOLocalRotateQuaternion (GameObject.Find ("Needle").transform, Quaternion.Euler (0f, 0f, 90f), 1).SetEase (DG.Tweening.Ease.Linear);
+            GameObject.Find ("Needle").transform.DOPause ();
+            GameObject.Find ("Needle").transform.DOLocalRotateQuaternion (Quaternion.Euler (0f, 0f, 90f), 1).SetEase (Ease.Linear);
             yield return new WaitForSeconds (0.4f);
-            DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("Needle").transform);
-            DG.Tweening.ShortcutExtensions.DOLocalRotateQuaternion (GameObject.Find ("Needle").transform, Quaternion.Euler (0f, 0f, 90f), 1f).SetEase (DG.Tweening.Ease.Linear);
-            DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("MBMix3").transform);
-            DG.Tweening.ShortcutExtensions.DOScaleY (GameObject.Find ("MBMix3").transform, 1, 0.2f).SetEase (DG.Tweening.Ease.Linear);
-            DG.Tweening.ShortcutExtensions.DOScaleX (GameObject.Find ("MBMix3").transform, 1, 0.2f).SetEase (DG.Tweening.Ease.Linear);
+            GameObject.Find ("Needle").transform.DOPause ();
+            GameObject.Find ("Needle").transform.DOLocalRotateQuaternion (Quaternion.Euler (0f, 0f, 90f), 1f).SetEase (Ease.Linear);
+            GameObject.Find ("MBMix3").transform.DOPause ();
+            GameObject.Find ("MBMix3").transform.DOScaleY (1, 0.2f).SetEase (Ease.Linear);
+            GameObject.Find ("MBMix3").transform.DOScaleX (1, 0.2f).SetEase (Ease.Linear);
             GameObject.Find ("SquishPress").GetComponent<AudioSource> ().Stop ();
             GameObject.Find ("SquishRelese").GetComponent<AudioSource> ().PlayDelayed (0.1f);
             yield return new WaitForSeconds (0.3f);
             GameObject.Find ("HandF").GetComponent<SpriteRenderer> ().sprite = Handsf [1];
             GameObject.Find ("Hand").GetComponent<SpriteRenderer> ().sprite = Hands [1];
-            DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("MBMix3").transform);
-            DG.Tweening.ShortcutExtensions.DOScale (GameObject.Find ("MBMix4").transform, 0.4f, 0.1f).SetEase (DG.Tweening.Ease.Linear);
+            GameObject.Find ("MBMix3").transform.DOPause ();
+            GameObject.Find ("MBMix4").transform.DOScale (0.4f, 0.1f).SetEase (Ease.Linear);
             yield return new WaitForSeconds (0.2f);
             GameObject.Find ("MBMix4").GetComponent<SpriteRenderer> ().enabled = false;
             GameObject.Find ("Hand").GetComponent<SpriteRenderer> ().sprite = Hands [0];
@@ -124,11 +124,11 @@ public class SMScene8Squishing : MonoBehaviour {
 	/// The buttons slide in one after another, after 1.5, 2.5, 3 and 3.5 s.
 	/// </summary>
 	void BtnCall(){
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("RestBtn").transform, new Vector3 (-5,-3, 0), 0.1F, false).SetDelay (1.5F);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Home").transform, new Vector3 (-3,-0.6f, 0), 1F, false).SetDelay (2.5F);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Rate").transform, new Vector3 (-2f,-0.6f, 0), 1F, false).SetDelay (3F);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Back").transform, new Vector3 (-4,-0.6f, 0), 1F, false).SetDelay (3.5F);
-        DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Forward").transform, new Vector3 (-1,-0.6f, 0), 1F, false).SetDelay (3.5F);
+		GameObject.Find ("RestBtn").transform.DOLocalMove (new Vector3 (-5,-3, 0), 0.1F).SetDelay (1.5F);
+		GameObject.Find ("Home").transform.DOLocalMove (new Vector3 (-3,-0.6f, 0), 1F).SetDelay (2.5F);
+		GameObject.Find ("Rate").transform.DOLocalMove (new Vector3 (-2f,-0.6f, 0), 1F).SetDelay (3F);
+		GameObject.Find ("Back").transform.DOLocalMove (new Vector3 (-4,-0.6f, 0), 1F).SetDelay (3.5F);
+        GameObject.Find ("Forward").transform.DOLocalMove (new Vector3 (-1,-0.6f, 0), 1F).SetDelay (3.5F);
 
 		
 		if (!showAds) {
@@ -141,7 +141,7 @@ public class SMScene8Squishing : MonoBehaviour {
 	/// Hides RestBtn below the view at y -13 and restores the slime and hand for a new round.
 	/// </summary>
 	void ResetItems(){
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("RestBtn").transform, new Vector3 (0, -13, 0), 0.1F, false);
+		GameObject.Find ("RestBtn").transform.DOLocalMove (new Vector3 (0, -13, 0), 0.1F);
 		GameObject.Find ("MBMix3").GetComponent<SpriteRenderer> ().enabled = true;
         GameObject.Find ("MBMix4").GetComponent<SpriteRenderer> ().enabled = false;
         GameObject.Find ("MBMix1").GetComponent<SpriteRenderer> ().enabled = false;

@@ -29,8 +29,8 @@ public class SMScene9Pressing : MonoBehaviour {
 
 	void Start () {
 		// Once the hand has slid in, ChangeLayer raises MBMix2 to sorting order 22.
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Hand").transform, new Vector3 (0f, 0f, 0), 1f, false).OnComplete(ChangeLayer);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("MBMix1").transform, new Vector3 (0f, 0f, 0), 1f, false);
+		GameObject.Find ("Hand").transform.DOLocalMove (new Vector3 (0f, 0f, 0), 1f).OnComplete(ChangeLayer);
+		GameObject.Find ("MBMix1").transform.DOLocalMove (new Vector3 (0f, 0f, 0), 1f);
 		// ItemColorSelect is used 1-based here. It must be at least 1 and no more than the length
 		// of Frist, Second and Third.
 		GameObject.Find ("MBMix1").GetComponent<SpriteRenderer> ().sprite = Frist [GameManager.Instance.ItemColorSelect -1];
@@ -46,25 +46,25 @@ public class SMScene9Pressing : MonoBehaviour {
 		
 	}
 	public void Pressing(){
-		DG.Tweening.ShortcutExtensions.DOScale(GameObject.Find ("Hand1").transform, 0.9f, 1).SetEase(DG.Tweening.Ease.Linear);
-        DG.Tweening.ShortcutExtensions.DOScale(GameObject.Find ("Hand2").transform, 0.9f, 1).SetEase(DG.Tweening.Ease.Linear);
-        DG.Tweening.ShortcutExtensions.DOScaleY(GameObject.Find ("MBMix2").transform, 1.1f, 3).SetEase(DG.Tweening.Ease.Linear);
-        DG.Tweening.ShortcutExtensions.DOScaleX(GameObject.Find ("MBMix1").transform, 1.2f, 3).SetEase(DG.Tweening.Ease.Linear);
+		GameObject.Find ("Hand1").transform.DOScale (0.9f, 1).SetEase(Ease.Linear);
+        GameObject.Find ("Hand2").transform.DOScale (0.9f, 1).SetEase(Ease.Linear);
+        GameObject.Find ("MBMix2").transform.DOScaleY (1.1f, 3).SetEase(Ease.Linear);
+        GameObject.Find ("MBMix1").transform.DOScaleX (1.2f, 3).SetEase(Ease.Linear);
         // ChangeImage fires only after a full 3 s hold, because PressingUp pauses the needle.
-        DG.Tweening.ShortcutExtensions.DOLocalRotateQuaternion (GameObject.Find ("Needle").transform, Quaternion.Euler (0f, 0f, -90f), 3f).SetEase(DG.Tweening.Ease.Linear).OnComplete(ChangeImage);
+        GameObject.Find ("Needle").transform.DOLocalRotateQuaternion (Quaternion.Euler (0f, 0f, -90f), 3f).SetEase(Ease.Linear).OnComplete(ChangeImage);
     }
     
 	public void PressingUp(){
-		DG.Tweening.ShortcutExtensions.DOScale(GameObject.Find ("Hand1").transform, 1f, 0.5f).SetEase(DG.Tweening.Ease.Linear);
-        DG.Tweening.ShortcutExtensions.DOScale(GameObject.Find ("Hand2").transform, 1f, 0.5f).SetEase(DG.Tweening.Ease.Linear);
+		GameObject.Find ("Hand1").transform.DOScale (1f, 0.5f).SetEase(Ease.Linear);
+        GameObject.Find ("Hand2").transform.DOScale (1f, 0.5f).SetEase(Ease.Linear);
         // Each grow tween is paused before the shrink is started, so the two do not drive the same
         // axis at once.
-        DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("MBMix2").transform);
-        DG.Tweening.ShortcutExtensions.DOScaleY(GameObject.Find ("MBMix2").transform, 1f, 0.5f).SetEase(DG.Tweening.Ease.Linear);
-        DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("MBMix1").transform);
-        DG.Tweening.ShortcutExtensions.DOScaleX(GameObject.Find ("MBMix1").transform, 1f, 0.5f).SetEase(DG.Tweening.Ease.Linear);
-        DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("Needle").transform);
-        DG.Tweening.ShortcutExtensions.DOLocalRotateQuaternion (GameObject.Find ("Needle").transform, Quaternion.Euler (0f, 0f, 90f), 1).SetEase(DG.Tweening.Ease.Linear);
+        GameObject.Find ("MBMix2").transform.DOPause ();
+        GameObject.Find ("MBMix2").transform.DOScaleY (1f, 0.5f).SetEase(Ease.Linear);
+        GameObject.Find ("MBMix1").transform.DOPause ();
+        GameObject.Find ("MBMix1").transform.DOScaleX (1f, 0.5f).SetEase(Ease.Linear);
+        GameObject.Find ("Needle").transform.DOPause ();
+        GameObject.Find ("Needle").transform.DOLocalRotateQuaternion (Quaternion.Euler (0f, 0f, 90f), 1).SetEase(Ease.Linear);
     }
     public void ChangeImage(){
 		numPress++;
@@ -76,11 +76,11 @@ public class SMScene9Pressing : MonoBehaviour {
 			GameObject.Find ("MBMix2").GetComponent<SpriteRenderer> ().sprite = Third [GameManager.Instance.ItemColorSelect -1];
 
 
-			DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Hand").transform, new Vector3 (0f, -7f, 0), 1f, false).OnComplete(ChangeLayer);
+			GameObject.Find ("Hand").transform.DOLocalMove (new Vector3 (0f, -7f, 0), 1f).OnComplete(ChangeLayer);
 			GameObject.Find ("MBMix2").GetComponent<SpriteRenderer> ().sortingOrder = 20;
 			GameObject.Find ("MBMix2").GetComponent<SpriteRenderer> ().enabled = false;
 			BtnCall ();
-			DG.Tweening.ShortcutExtensions.DOLocalRotateQuaternion (GameObject.Find ("Needle").transform, Quaternion.Euler (0f, 0f, 90f), 1).SetEase(DG.Tweening.Ease.Linear);
+			GameObject.Find ("Needle").transform.DOLocalRotateQuaternion (Quaternion.Euler (0f, 0f, 90f), 1).SetEase(Ease.Linear);
         }
     }
     /// <summary>
@@ -111,16 +111,16 @@ public class SMScene9Pressing : MonoBehaviour {
     /// running.
     /// </summary>
     void BtnCall(){
-		DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("MBMix2").transform);
-		DG.Tweening.ShortcutExtensions.DOScaleY(GameObject.Find ("MBMix2").transform, 1F,0.5f).SetEase(DG.Tweening.Ease.Linear);
-		DG.Tweening.ShortcutExtensions.DOPause (GameObject.Find ("MBMix1").transform);
-		DG.Tweening.ShortcutExtensions.DOScaleX(GameObject.Find ("MBMix1").transform, 1F,0.5f).SetEase(DG.Tweening.Ease.Linear);
+		GameObject.Find ("MBMix2").transform.DOPause ();
+		GameObject.Find ("MBMix2").transform.DOScaleY (1F,0.5f).SetEase(Ease.Linear);
+		GameObject.Find ("MBMix1").transform.DOPause ();
+		GameObject.Find ("MBMix1").transform.DOScaleX (1F,0.5f).SetEase(Ease.Linear);
 
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("RestBtn").transform, new Vector3 (-5,-3, 0), 0.1F, false).SetDelay (1.5F);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Home").transform, new Vector3 (-3,-0.6f, 0), 1F, false).SetDelay (2.5F);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Rate").transform, new Vector3 (-2f,-0.6f, 0), 1F, false).SetDelay (3F);
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Back").transform, new Vector3 (-4,-0.6f, 0), 1F, false).SetDelay (3.5F);
-        DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Forward").transform, new Vector3 (-1,-0.6f, 0), 1F, false).SetDelay (3.5F);
+		GameObject.Find ("RestBtn").transform.DOLocalMove (new Vector3 (-5,-3, 0), 0.1F).SetDelay (1.5F);
+		GameObject.Find ("Home").transform.DOLocalMove (new Vector3 (-3,-0.6f, 0), 1F).SetDelay (2.5F);
+		GameObject.Find ("Rate").transform.DOLocalMove (new Vector3 (-2f,-0.6f, 0), 1F).SetDelay (3F);
+		GameObject.Find ("Back").transform.DOLocalMove (new Vector3 (-4,-0.6f, 0), 1F).SetDelay (3.5F);
+        GameObject.Find ("Forward").transform.DOLocalMove (new Vector3 (-1,-0.6f, 0), 1F).SetDelay (3.5F);
 		
 		if (!showAds) {
 			showAds = true;
@@ -133,12 +133,12 @@ public class SMScene9Pressing : MonoBehaviour {
     /// </summary>
     void ResetItems(){
 
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("RestBtn").transform, new Vector3 (0,-13, 0), 0.1F, false);
+		GameObject.Find ("RestBtn").transform.DOLocalMove (new Vector3 (0,-13, 0), 0.1F);
 
         GameObject.Find ("MBMix1").GetComponent<SpriteRenderer> ().sprite = Frist [GameManager.Instance.ItemColorSelect -1];
         GameObject.Find ("MBMix2").GetComponent<SpriteRenderer> ().sprite = Frist [GameManager.Instance.ItemColorSelect -1];
 
-		DG.Tweening.ShortcutExtensions.DOLocalMove (GameObject.Find ("Hand").transform, new Vector3 (0f, 0f, 0), 1f, false).OnComplete(ChangeLayer);
+		GameObject.Find ("Hand").transform.DOLocalMove (new Vector3 (0f, 0f, 0), 1f).OnComplete(ChangeLayer);
 
 		GameObject.Find ("MBMix2").GetComponent<SpriteRenderer> ().sortingOrder = 19;
 
