@@ -7,8 +7,7 @@ public class ButtonRotation : MonoBehaviour {
 	void Start () {
         // Tilts the button by the opposite angle first, so the ping-pong swings across zero. With
         // -20 it starts at +20 and rocks to -20 and back, each leg taking time seconds.
-        float diffVal = rotationValue * -1;
-        gameObject.transform.Rotate(new Vector3(0, 0, diffVal));
+        gameObject.transform.Rotate(new Vector3(0, 0, -rotationValue));
         iTween.RotateTo(gameObject, iTween.Hash("z", rotationValue, "time", time, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));
 	}
 	

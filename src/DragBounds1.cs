@@ -151,7 +151,6 @@ public class DragBounds1 : MonoBehaviour
     void BeldatoCodeblock()
     {
         dist = Vector3.Distance(p2.transform.position, p1.transform.position);
-        Vector3 Direction = p2.transform.position - p1.transform.position;
     }
 
     /// <summary>

@@ -145,7 +145,6 @@ public class DragBounds2 : MonoBehaviour
     void BeldatoCodeblock()
     {
         dist = Vector3.Distance(p2.transform.position, p1.transform.position);
-        Vector3 Direction = p2.transform.position - p1.transform.position;
     }
     /// <summary>
     /// This is the mirror of DragBounds1.inDrag, using positive scales because this hand pulls to

@@ -129,7 +129,7 @@ public class DragForEggs : MonoBehaviour
                 {
                     if (gameObject.transform.position.y < YArea.y)
                     {
-                        transform.DOLocalMove(new Vector3(ItemPositionInArea.x, ItemPositionInArea.y, ItemPositionInArea.z), 1f).OnComplete(CrackTheEgg);
+                        transform.DOLocalMove(ItemPositionInArea, 1f).OnComplete(CrackTheEgg);
                         // Clearing this flag locks the egg, so later drags and releases neither
                         // move it nor send it back.
                         isDragWork = false;

@@ -292,7 +292,7 @@ public class SMScene3 : MonoBehaviour
     }
     public void ColorDrop()
     {
-        GameObject.Find("BotleColor").transform.DORotate((new Vector3(0, 0, 65)), 0.6f, RotateMode.FastBeyond360);
+        GameObject.Find("BotleColor").transform.DORotate(new Vector3(0, 0, 65), 0.6f, RotateMode.FastBeyond360);
         GameObject.Find("BotleColor").transform.DOLocalMove(new Vector2(2, 0), 0.5f).SetEase(Ease.InOutBack);
         // Colours 1 to 9 share one particle system tinted from ColorGradient. Higher colours each
         // need their own object named ColorDropParticle plus the number.

@@ -85,8 +85,8 @@ public class SMScene5Poking : MonoBehaviour
                         count++;
                     }
                     // Fill runs from 0 to 1 in steps of 1/20; for example, 7 pokes give 0.35. The
-                    // float cast keeps the division from truncating to 0.
-                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / 20f, .5f);
+                    // float divisor keeps the division from truncating to 0.
+                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 20f, .5f);
                     GameObject.Find("SlimePunch").GetComponent<AudioSource>().PlayDelayed(.5f);
 
                 }

@@ -66,9 +66,9 @@ public class SMScene8Squishing : MonoBehaviour {
 
     void IncreaseinBar(){
         countHits++;
-        // The float cast keeps the division from truncating. For example, 2 hits give 2/4 = 0.5,
+        // The float divisor keeps the division from truncating. For example, 2 hits give 2/4 = 0.5,
         // where integer division would give 0 until the fourth hit.
-        GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(countHits/(float)4, 0.5f);
+        GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(countHits / 4f, 0.5f);
     }
 
     IEnumerator HandclickUp(){
