@@ -103,7 +103,7 @@ public class SMScene11Sticking : MonoBehaviour
                                 containInstance.transform.DOScale(0f, 1f).SetDelay(1.5f);
                                 // The lock is only freed when the slime has settled back, so one
                                 // poke finishes before the next starts on this side.
-                                GameObject.Find("MBMix1").transform.DOScale(new Vector3(1.5f, 1.2f, 0), 1f).SetDelay(1.5f).OnComplete(SignleClickActive);
+                                GameObject.Find("MBMix1").transform.DOScale(new Vector3(1.5f, 1.2f, 0), 1f).SetDelay(1.5f).OnComplete(SingleClickActive);
                                 count++;
                                 GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 30f, .5f);
                             }
@@ -157,7 +157,7 @@ public class SMScene11Sticking : MonoBehaviour
         }
     }
 
-    void SignleClickActive()
+    void SingleClickActive()
     {
         isSingleClick = false;
     }

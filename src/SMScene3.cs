@@ -29,7 +29,7 @@ public class SMScene3 : MonoBehaviour
     int num;
 
     int count;
-    int clickClueCount;
+    int clickGlueCount;
     int clickcountWash;
     int clickcountShave;
 
@@ -59,7 +59,7 @@ public class SMScene3 : MonoBehaviour
     {
         HandHitCount = 0;
         count = 0;
-        clickClueCount = 0;
+        clickGlueCount = 0;
         isclick = false;
         ShaveClick = false;
         // Slides the first prop of the chosen shape into view; later props arrive through
@@ -158,19 +158,19 @@ public class SMScene3 : MonoBehaviour
         if (!isclick)
         {
             isclick = true;
-            clickClueCount++;
+            clickGlueCount++;
             GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = false;
             // Two pours finish the glue step; later clicks still raise the counter and turn the
             // button off, but skip this block and free the lock again.
-            if (clickClueCount < 3)
+            if (clickGlueCount < 3)
             {
                 // The bowl glue grows in quarter steps: 0.25 after the first pour, 0.5 after the
                 // second.
-                GameObject.Find("BGlue").transform.DOScale(0.25f * clickClueCount, 0.5f).SetDelay(0.15f);
+                GameObject.Find("BGlue").transform.DOScale(0.25f * clickGlueCount, 0.5f).SetDelay(0.15f);
                 GameObject.Find("GlueHand").transform.DORotate(new Vector3(0, 0, 20), 0.2f, RotateMode.FastBeyond360).SetLoops(4, LoopType.Yoyo);
                 GameObject.Find("GlueParticle").GetComponent<ParticleSystem>().Play();
                 SoundManager.PlaySfx("Glue");
-                if (clickClueCount == 2)
+                if (clickGlueCount == 2)
                 {
                     GameObject.Find("GlueHand").transform.DOLocalMove(new Vector2(-12, 0), 1f).SetDelay(1.5f);
                     CallingNextItems();

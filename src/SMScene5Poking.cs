@@ -43,8 +43,8 @@ public class SMScene5Poking : MonoBehaviour
 
             // The z coordinate is zeroed so spawned pokes and the hand lie on the sprite plane,
             // not at the camera's depth.
-            Vector3 m_ShootingHitPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            m_ShootingHitPos.z = 0;
+            Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            mousePos.z = 0;
            
             // A hit is needed before anything counts, and only hits within 100 units are accepted.
             if (Physics.Raycast(ray, out hit,100f))
@@ -54,10 +54,10 @@ public class SMScene5Poking : MonoBehaviour
                 if (count<20)
                 {
                     Debug.Log(" "+hit.collider.name);
-                    Debug.Log(m_ShootingHitPos);
+                    Debug.Log(mousePos);
                     if (hit.collider.name == "Box1" || hit.collider.name == "Box2" || hit.collider.name == "Box3")
                     {
-                        containInstance = Instantiate(clickIns, m_ShootingHitPos, Quaternion.identity, GameObject.Find("JelClickSet").transform);
+                        containInstance = Instantiate(clickIns, mousePos, Quaternion.identity, GameObject.Find("JelClickSet").transform);
                         containInstance.GetComponent<SpriteRenderer>().sprite = ColorSpriteClick[GameManager.Instance.ItemColorSelect - 1];
                         containInstance.GetComponent<SpriteRenderer>().DOColor(new Color(1f, 1f, 1f, 1f), .5f);
 
@@ -66,7 +66,7 @@ public class SMScene5Poking : MonoBehaviour
                         // The first tween moves the hand onto the poke point and turns the jelly
                         // wobble on when it arrives. The second, delayed 0.7s, returns the hand
                         // after the first has finished and turns the wobble off.
-                        GameObject.Find("HandPress").transform.DOLocalMove(m_ShootingHitPos, .5f).OnComplete(JellyMove);
+                        GameObject.Find("HandPress").transform.DOLocalMove(mousePos, .5f).OnComplete(JellyMove);
                         GameObject.Find("HandPress").transform.DOLocalMove(new Vector3(2, 2, 0), .3f).SetDelay(.7f).OnComplete(JellyOff);
                         // The scale is delayed 0.5s so the blob grows only after the hand reaches
                         // it.
@@ -75,11 +75,11 @@ public class SMScene5Poking : MonoBehaviour
                     }
                     else if (hit.collider.name == "Box4")
                     {
-                        containInstance = Instantiate(clickIns, m_ShootingHitPos, Quaternion.identity, GameObject.Find("JelClickSet").transform);
+                        containInstance = Instantiate(clickIns, mousePos, Quaternion.identity, GameObject.Find("JelClickSet").transform);
                         containInstance.GetComponent<SpriteRenderer>().sprite = FrontColorSpriteClick[GameManager.Instance.ItemColorSelect - 1];
                         containInstance.GetComponent<SpriteRenderer>().DOColor(new Color(1f, 1f, 1f, 1f), .5f);
 
-                        GameObject.Find("HandPress").transform.DOLocalMove(m_ShootingHitPos, .5f).OnComplete(JellyOff);
+                        GameObject.Find("HandPress").transform.DOLocalMove(mousePos, .5f).OnComplete(JellyOff);
                         GameObject.Find("HandPress").transform.DOLocalMove(new Vector3(2, 2, 0), .3f).SetDelay(.7f).OnComplete(JellyOff);
                         containInstance.transform.DOScale(.5f, .5f);
                         count++;
